@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float FrameTime = 0.05f;
+        const float FrameTime = 0.05f;
         internal static readonly List<GameObject> world = new List<GameObject>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static List<Timer> timers = new List<Timer>();
