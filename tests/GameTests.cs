@@ -216,7 +216,7 @@ public class GameTests
         Assert.Contains("level: Opponent", Run("opponent join"));
         Run("opponent send 0 1");
         Assert.Contains("difficulty: WORDS: 3", Run("opponent send 1 3"));
-        (string[] letters, List<int[][]> words) = Level("2/1/level1");
+        List<int[][]> words = Level("2/1/level1").words;
         Run(Drag(words[0]));
         Assert.Contains("sends code 1 value 1", log.ToString());
         screen = Run(words.Skip(1).Select(Drag).ToArray());
