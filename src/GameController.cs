@@ -184,8 +184,7 @@ public class GameController : MonoBehaviour
                         {
                             // Moving back onto the second-to-last cell undoes the last step,
                             // letting the player retrace without lifting the finger.
-                            if (histor.Count > 1)
-                                if (histor[histor.Count - 2].Value == y && histor[histor.Count - 2].Key == x)
+                            if (histor.Count > 1 && histor[histor.Count - 2].Value == y && histor[histor.Count - 2].Key == x)
                                 {
                                     x = histor[histor.Count - 2].Key;
                                     y = histor[histor.Count - 2].Value;

@@ -146,6 +146,13 @@ public class GameTests
         screen = Run(Drag(second.Take(2).Append(stray).Concat(second.Skip(1))));
         Assert.Equal(first.Length + second.Length, Lit(screen));
         Assert.Contains("found: WORDS 2/4", screen);
+        // Sliding from a first cell onto a found word's cell (5,10) and past it (6,10) leaves the trace at its first cell.
+        glob.i.SetLanguage(3);
+        Run("click GameController.Randomlevel");
+        words = Level("3/1/level1").words;
+        Run(Drag(words[2]));
+        screen = Run(Drag(words[3].Take(1).Append(words[2][0]).Append(new[] { 6, 10 }).Concat(words[3].Skip(1))));
+        Assert.Contains("found: WORDS 2/4", screen);
     }
 
     [Fact]
