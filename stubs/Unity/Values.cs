@@ -46,6 +46,8 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Rad2Deg = 57.29578f;
+
         public static int Abs(int value) { return Math.Abs(value); }
 
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
