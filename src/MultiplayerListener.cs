@@ -26,9 +26,9 @@ public class MultiplayerListener: RealTimeMultiplayerListener
 			List<Participant> p2=PlayGamesPlatform.Instance.RealTime.GetConnectedParticipants();
 			// Shows whichever participant is not the local player.
 			if(p2[1].ParticipantId!=PlayGamesPlatform.Instance.RealTime.GetSelf().ParticipantId){
-				GameController.i.leveltext.text=	p2[1].DisplayName.ToString();
+				GameController.i.leveltext.text=	p2[1].DisplayName;
 			}else{
-				GameController.i.leveltext.text=	p2[0].DisplayName.ToString();
+				GameController.i.leveltext.text=	p2[0].DisplayName;
 			}
 			// Only the participant listed second calls StartMultiGame, so just one side starts the
 			// match.

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 public class errormassage : MonoBehaviour
 {
-    GameObject massage;
     public Text asd;
     void Awake()
     {
