@@ -33,12 +33,12 @@ public class GameController : MonoBehaviour
     public Text endgametext;
     public List<KeyValuePair<int, int>> histor;
     int time;
-    float[] bifferstartvalues;
+    float[] bufferstartvalues;
     int[] buffertime;
     public GameObject[] mainobject;
     public GameObject[] multiplayerobject;
     public int multilevel;
-    public bool aghanim;
+    public bool restartasked;
     MultiplayerListener vsListener;
     public GameObject endgame_multiobject;
     public GameObject serch;
@@ -63,7 +63,7 @@ public class GameController : MonoBehaviour
 	void Start ()
     {
         histor = new List<KeyValuePair<int, int>>();
-        bifferstartvalues = new float[4];
+        bufferstartvalues = new float[4];
         buffertime = new int[4];
         // Seconds per difficulty; the extra second is used up by the first Timer tick, which fires
         // at once and decrements before showing. -1 means no limit.
@@ -73,10 +73,10 @@ public class GameController : MonoBehaviour
         buffertime[3] = -1;
         // Stores the inspector values so each LoadLevel recomputes size and origin from them
         // rather than from the last level's results.
-        bifferstartvalues[0] = blocksize.x;
-        bifferstartvalues[1] = blocksize.y;
-        bifferstartvalues[2] = start.x;
-        bifferstartvalues[3] = start.y;
+        bufferstartvalues[0] = blocksize.x;
+        bufferstartvalues[1] = blocksize.y;
+        bufferstartvalues[2] = start.x;
+        bufferstartvalues[3] = start.y;
         color = UnityEngine.Random.Range(0, colormas.Length);
         if (!glob.i.multiplayer)
         {
@@ -260,7 +260,7 @@ public class GameController : MonoBehaviour
     void LoadLevel(int level)
     {
         int dif = 1;
-        aghanim = false;
+        restartasked = false;
         if (!glob.i.multiplayer)
         {
             endgame.SetActive(false);
@@ -283,10 +283,8 @@ public class GameController : MonoBehaviour
         {
             Destroy(blocks[i]);
         }
-        TextAsset bindata;
-        string[] data=new string[0];
-        bindata = Resources.Load(glob.i.language.ToString() +"/"+ dif.ToString() + "/level" + level.ToString()) as TextAsset;
-        data = bindata.text.Split(new char[] { ' ', '\n' });
+        TextAsset bindata = Resources.Load(glob.i.language.ToString() +"/"+ dif.ToString() + "/level" + level.ToString()) as TextAsset;
+        string[] data = bindata.text.Split(new char[] { ' ', '\n' });
         n = int.Parse(data[0]);
         // Blocks shrink as difficulty rises; 5x5 at difficulty 0 gives scale 1.56, 10x10 at
         // difficulty 1 gives 0.78.
@@ -294,10 +292,10 @@ public class GameController : MonoBehaviour
         enable = new bool[n, n];
         blockmas = new blockcontroll[n, n];
         histor.Clear();
-        blocksize.x = bifferstartvalues[0];
-        blocksize.y = bifferstartvalues[1];
-        start.x = bifferstartvalues[2];
-        start.y = bifferstartvalues[3];
+        blocksize.x = bufferstartvalues[0];
+        blocksize.y = bufferstartvalues[1];
+        start.x = bufferstartvalues[2];
+        start.y = bufferstartvalues[3];
         // Cell pitch is the configured spacing plus the rendered block size, which changes with
         // the scale set above.
         blocksize += (Vector2)block.GetComponent<Renderer>().bounds.size; 
@@ -455,7 +453,7 @@ public class GameController : MonoBehaviour
         if (mas[0] == 2)
         { endmultigame(); }
         if (mas[0] == 3)
-        { aghanim = true; }
+        { restartasked = true; }
     }
 
     public void StartMultiGame()
@@ -473,7 +471,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void restartmultigame()
     {
-        if (aghanim)
+        if (restartasked)
         {
             StartMultiGame();
         }
