@@ -9,7 +9,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job through the scenes and commands of the start, from fresh PlayerPrefs and an empty world.
+// The game played through the scenes and commands of the start, from fresh PlayerPrefs and an empty world.
 public class GameTests
 {
     readonly StringWriter log = new StringWriter();
